@@ -1,0 +1,9 @@
+namespace SyroMex
+{
+	public enum ThemeSelection
+	{
+		EBlack,
+		ESilver,
+		EBlue
+	}
+}

@@ -1,0 +1,73 @@
+using System;
+using Microsoft.Win32;
+
+namespace SyroMex
+{
+    internal static class RegistryHandler
+    {
+        public static String GetValue( String regpath, String name )
+        {
+            String value = "";
+
+            try
+            {
+                RegistryKey key = Registry.LocalMachine;
+                if( key != null )
+                {
+                    RegistryKey subKey = key.OpenSubKey( regpath );
+                    if( subKey != null )
+                    {
+                        value = (String) subKey.GetValue( name );
+                    }
+                }
+            }
+            catch( SystemException )
+            {
+                throw;
+            }
+
+            return value;
+        }
+
+        public static String GetSystemDefaultBrowser()
+        {
+            String name = string.Empty;
+            RegistryKey regKey = null;
+
+            try
+            {
+                // set the registry class
+                RegistryKey httpKey = Registry.CurrentUser.OpenSubKey( @"Software\Microsoft\Windows\CurrentVersion\Explorer\FileExts\.htm\UserChoice", false );
+
+                // get the programID from the registry 
+                object progId = httpKey.GetValue( "ProgId" );
+
+                // get the value of the program association
+                regKey = Registry.ClassesRoot.OpenSubKey( ( progId != null ? progId.ToString() : null ) + "\\shell\\open\\command", false );
+
+                // assign the program to the name
+                name = regKey.GetValue( null ).ToString().ToLower().Replace( "\"", "" );
+
+                // the string is 'likely' to contain arguments after the installation directory - truncate to file path
+                if( !name.EndsWith( "exe" ) )
+                {
+                    name = name.Substring( 0, name.LastIndexOf( ".exe" ) + 4 );
+                }
+            }
+            catch( Exception ex )
+            {
+                System.Windows.MessageBox.Show( string.Format( "ERROR: An exception of type: {0} occurred in method: {1}", ex.GetType(), ex.TargetSite ) );
+            }
+            finally
+            // if something was left open - clean up
+            {
+                if( regKey != null )
+                {
+                    regKey.Close();
+                }
+            }
+
+            return name;
+        }
+    }
+}
