@@ -69,9 +69,7 @@ namespace Microsoft.Windows.Controls.Ribbon
     {
         public RibbonTab()
         {
-            StackPanel row = new StackPanel { Orientation = Orientation.Horizontal };
-            Content = row;
-            Groups = row.Children;
+            Groups = RibbonContent.Row(this);
         }
 
         public UIElementCollection Groups { get; }
@@ -93,9 +91,7 @@ namespace Microsoft.Windows.Controls.Ribbon
 
         public RibbonGroup()
         {
-            StackPanel row = new StackPanel { Orientation = Orientation.Horizontal };
-            Content = row;
-            Controls = row.Children;
+            Controls = RibbonContent.Row(this);
         }
 
         public UIElementCollection Controls { get; }

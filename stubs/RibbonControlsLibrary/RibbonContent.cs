@@ -6,10 +6,20 @@ using System.Windows.Media;
 namespace Microsoft.Windows.Controls.Ribbon
 {
     /// <summary>
-    /// Builds what a ribbon control shows of its RibbonCommand: its face and its tooltip.
+    /// Builds what a ribbon control shows of its RibbonCommand: its face and its tooltip; and the row of a tab or group.
     /// </summary>
     internal static class RibbonContent
     {
+        /// <summary>
+        /// Makes a row the content of a tab or group, and returns the row's children
+        /// </summary>
+        internal static UIElementCollection Row(ContentControl owner)
+        {
+            StackPanel row = new StackPanel { Orientation = Orientation.Horizontal };
+            owner.Content = row;
+            return row.Children;
+        }
+
         /// <summary>
         /// Shows a new command on a control: its face in faceProperty (Content or Header) and its tooltip
         /// </summary>
