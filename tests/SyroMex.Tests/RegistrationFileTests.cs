@@ -23,7 +23,7 @@ namespace SyroMex.Tests
             Directory.Delete(Path.GetDirectoryName(folder), true);
         }
 
-        [Fact]
+        [LinuxFact]
         public void SaveWritesOnceAndKeepsTheExistingRegistration()
         {
             Assert.True(RegistrationFile.SaveRegistration("someone@example.com", "22222-22222-22222-22222-22222"));
@@ -34,7 +34,7 @@ namespace SyroMex.Tests
             Assert.Equal("22222-22222-22222-22222-22222", read.RegistrationKey);
         }
 
-        [Fact]
+        [LinuxFact]
         public void ReadGivesEmptyValuesWithoutAFileOrWithoutAKey()
         {
             RegInfo none = RegistrationFile.ReadRegistration();
@@ -45,6 +45,16 @@ namespace SyroMex.Tests
             RegInfo noKey = RegistrationFile.ReadRegistration();
             Assert.Equal("", noKey.EmailAddress);
             Assert.Equal("", noKey.RegistrationKey);
+        }
+    }
+
+    // Only Linux takes the application-data folder from the environment: elsewhere the tests would touch the real registration
+    public sealed class LinuxFactAttribute : FactAttribute
+    {
+        public LinuxFactAttribute()
+        {
+            if (!OperatingSystem.IsLinux())
+                Skip = "The application-data folder is redirected on Linux only";
         }
     }
 }
