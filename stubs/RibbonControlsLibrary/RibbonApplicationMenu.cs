@@ -8,19 +8,12 @@ namespace Microsoft.Windows.Controls.Ribbon
     /// The drop-down at the ribbon's top: its face is its own Command, and it lists its RibbonApplicationMenuItems.
     /// The Ribbon hosts it in a menu bar.
     /// </summary>
-    public class RibbonApplicationMenu : MenuItem
+    public class RibbonApplicationMenu : RibbonApplicationMenuItem
     {
         /// <summary>
         /// The Command only gives the face, so it does not disable the menu
         /// </summary>
         protected override bool IsEnabledCore => true;
-
-        protected override void OnPropertyChanged(DependencyPropertyChangedEventArgs e)
-        {
-            base.OnPropertyChanged(e);
-            if (e.Property == CommandProperty)
-                RibbonContent.Show(this, HeaderProperty, e.NewValue);
-        }
     }
 
     /// <summary>
