@@ -223,8 +223,9 @@ namespace SyroMex
 		private void OpenURL(string url)
 		{
 			Process myProcess = new Process();
-			myProcess.StartInfo.FileName = RegistryHandler.GetSystemDefaultBrowser();
-			myProcess.StartInfo.Arguments = url;
+			string browserPath = RegistryHandler.GetSystemDefaultBrowser();
+			myProcess.StartInfo.FileName = browserPath.Length > 0 ? browserPath : url;
+			myProcess.StartInfo.Arguments = browserPath.Length > 0 ? url : string.Empty;
 			myProcess.Start();
 		}
 

@@ -35,8 +35,8 @@ namespace SyroMex
         {
             string browserPath = RegistryHandler.GetSystemDefaultBrowser();
             System.Diagnostics.Process process = new System.Diagnostics.Process();
-            process.StartInfo.FileName = browserPath;
-            process.StartInfo.Arguments = url;
+            process.StartInfo.FileName = browserPath.Length > 0 ? browserPath : url;
+            process.StartInfo.Arguments = browserPath.Length > 0 ? url : string.Empty;
             process.Start();
         }
 

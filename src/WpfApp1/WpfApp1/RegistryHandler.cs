@@ -40,16 +40,16 @@ namespace SyroMex
                 RegistryKey httpKey = Registry.CurrentUser.OpenSubKey( @"Software\Microsoft\Windows\CurrentVersion\Explorer\FileExts\.htm\UserChoice", false );
 
                 // get the programID from the registry 
-                object progId = httpKey.GetValue( "ProgId" );
+                object progId = httpKey?.GetValue( "ProgId" );
 
                 // get the value of the program association
                 regKey = Registry.ClassesRoot.OpenSubKey( ( progId != null ? progId.ToString() : null ) + "\\shell\\open\\command", false );
 
                 // assign the program to the name
-                name = regKey.GetValue( null ).ToString().ToLower().Replace( "\"", "" );
+                name = regKey?.GetValue( null )?.ToString().ToLower().Replace( "\"", "" ) ?? string.Empty;
 
                 // the string is 'likely' to contain arguments after the installation directory - truncate to file path
-                if( !name.EndsWith( "exe" ) )
+                if( name.Length > 0 && !name.EndsWith( "exe" ) )
                 {
                     name = name.Substring( 0, name.LastIndexOf( ".exe" ) + 4 );
                 }
