@@ -1233,7 +1233,7 @@ namespace SyroMex
             string s2 = complete ? Properties.Resources.SecondPassWait : Properties.Resources.FirstPassWait;
             OnStatusUpdate(this, new UserRequestEventArgs(1, s2));
             LinkedListNode<SimpleFileData> tmpFD = CandidateFileList.First;
-            while (tmpFD.Value.ThreadsRunning > 0)
+            while ((tmpFD != null) && (tmpFD.Value.ThreadsRunning > 0))
             {
                 Thread.Sleep(100);
             }
