@@ -191,7 +191,7 @@ namespace SyroMex
                                 // Process the hash one block at a time
                                 while (hash.Length - position > stepSize)
                                 {
-                                    base64Transform.TransformBlock(hash, position, hash.Length - position, outputBlock, 0);
+                                    base64Transform.TransformBlock(hash, position, stepSize, outputBlock, 0);
 
                                     // Step the pointers
                                     position += (int)base64Transform.InputBlockSize;
