@@ -125,7 +125,7 @@ namespace SyroMex
                 using (FileStream stream = File.OpenRead(filename))
                 {
                     // Figure out how many bytes we're going to chunk
-                    int workingSize = (int)System.Math.Min((long)chunkSize, filesize);
+                    int workingSize = (int)System.Math.Min(chunkSize, filesize);
 
                     // Create our work buffer
                     byte[] block = new byte[workingSize + 2];
@@ -133,15 +133,11 @@ namespace SyroMex
 
                     // Select a hash algorithm - SHA1 hash algo by default but use the SHA256 if
                     // complete scan selected... I am new to crypto programming but I hope this will work well
-                    HashAlgorithm hasher;
-
                     // Use SHA256 algorithm if file digest
                     if (CompleteDigest)
                     {
                         using (SHA256Managed algo = new SHA256Managed())
                         {
-                            hasher = algo;
-
                             int read = 0;
 
 
@@ -149,14 +145,14 @@ namespace SyroMex
                             while (!globalData.Aborted && (read = stream.Read(block, 0, workingSize)) > 0)
                             {
                                 // Process the file in chunks
-                                hasher.TransformBlock(block, 0, read, block, 0);
+                                algo.TransformBlock(block, 0, read, block, 0);
                             }
 
                             if (!globalData.Aborted)
                             {
                                 // Handle any partial chunks
-                                hasher.TransformFinalBlock(block, 0, 0);
-                                hash = hasher.Hash;
+                                algo.TransformFinalBlock(block, 0, 0);
+                                hash = algo.Hash;
                             }
                         }
                     }
@@ -165,11 +161,9 @@ namespace SyroMex
                         // Only use SHA1 hashing if not the "Complete" Deal
                         using (SHA1Managed algo = new SHA1Managed())
                         {
-                            hasher = algo;
-
                             // Read in the block of data and perform the digest
                             stream.Read(block, 0, workingSize);
-                            hash = hasher.ComputeHash(block);
+                            hash = algo.ComputeHash(block);
                         }
                     }
 
@@ -186,7 +180,7 @@ namespace SyroMex
                             if (!base64Transform.CanTransformMultipleBlocks)
                             {
                                 int position = 0;
-                                int stepSize = (int)base64Transform.InputBlockSize;
+                                int stepSize = base64Transform.InputBlockSize;
 
                                 // Process the hash one block at a time
                                 while (hash.Length - position > stepSize)
@@ -194,7 +188,7 @@ namespace SyroMex
                                     base64Transform.TransformBlock(hash, position, stepSize, outputBlock, 0);
 
                                     // Step the pointers
-                                    position += (int)base64Transform.InputBlockSize;
+                                    position += base64Transform.InputBlockSize;
 
                                     // Move the data to the output buffer
                                     for (int i = 0; i < base64Transform.OutputBlockSize; ++i)
@@ -227,15 +221,13 @@ namespace SyroMex
             {
                 MessageBox.Show(ae.Message);
             }
-            catch (OutOfMemoryException ofme)
+            catch (OutOfMemoryException)
             {
                 // Process Quietly
-                string foo = ofme.Message;
             }
-            catch (SystemException e)
+            catch (SystemException)
             {
                 // Process Quietly
-                string foo = e.Message;
             }
             finally
             {
