@@ -404,8 +404,7 @@ namespace SyroMex
                     CheckForDiskToToggle(e.Key);
                     return;
                 }
-                Key keyDown = e.Key;
-                switch (keyDown)
+                switch (e.Key)
                 {
                     case Key.F1:
                         {
@@ -1772,7 +1771,7 @@ namespace SyroMex
                 {
                     for (int i = ct - 1; i >= 0; i--)
                     {
-                        FileData fd = (FileData)DeleteFileList[i];
+                        FileData fd = DeleteFileList[i];
 
                         try
                         {
