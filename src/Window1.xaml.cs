@@ -1777,7 +1777,7 @@ namespace SyroMex
                         {
                             if (includeReadOnlyFiles)
                             {
-                                if ((fd.FileAttributes & 0x01) > 0)
+                                if ((fd.FileAttributes & (int)FileAttributes.ReadOnly) > 0)
                                 {
                                     File.SetAttributes(fd.FullName, FileAttributes.Normal);
                                 }

@@ -8,7 +8,7 @@ namespace SyroMex
 		public static string SizeF(long FileSize)
 		{
 			String mString;
-			if (FileSize >= 21474836480)
+			if (FileSize >= 20 * Utility.Gig)
 				mString = String.Format(CultureInfo.CurrentCulture, "{0:F0} GB", Math.Round(((double)FileSize / Utility.Gig), 0));
 			else if (FileSize >= Utility.Gig)
 				mString = String.Format(CultureInfo.CurrentCulture, "{0:F1} GB", Math.Round(((double)FileSize / Utility.Gig), 1));
@@ -23,7 +23,7 @@ namespace SyroMex
 		public static string SizeWithBytes(long FileSize)
 		{
 			String mString;
-			if (FileSize > 21474836480)
+			if (FileSize > 20 * Utility.Gig)
 				mString = String.Format(CultureInfo.CurrentCulture, "{0:N0} GB    ({1:N0} Bytes)", Math.Round(((double)FileSize / Utility.Gig), 0), FileSize);
 			else if (FileSize >= Utility.Gig)
 				mString = String.Format(CultureInfo.CurrentCulture, "{0:N1} GB    ({1:N0} Bytes)", Math.Round(((double)FileSize / Utility.Gig), 1), FileSize);

@@ -128,17 +128,17 @@ namespace SyroMex
                 {
                     return string.Format(CultureInfo.CurrentCulture, "{0} B  ", mfilesize);
                 }
-                else if (mfilesize < 1024 * 1024)
+                else if (mfilesize < Utility.Meg)
                 {
                     return string.Format(CultureInfo.CurrentCulture, "{0} KB ", System.Math.Round((double)mfilesize / 1024, 0));
                 }
-                else if (mfilesize < 1024 * 1024 * 1024)
+                else if (mfilesize < Utility.Gig)
                 {
-                    return string.Format(CultureInfo.CurrentCulture, "{0} MB ", System.Math.Round((double)mfilesize / (1024 * 1024), 0));
+                    return string.Format(CultureInfo.CurrentCulture, "{0} MB ", System.Math.Round((double)mfilesize / Utility.Meg, 0));
                 }
                 else
                 {
-                    return string.Format(CultureInfo.CurrentCulture, "{0} GB ", System.Math.Round((double)mfilesize / (1024 * 1024 * 1024), 1));
+                    return string.Format(CultureInfo.CurrentCulture, "{0} GB ", System.Math.Round((double)mfilesize / Utility.Gig, 1));
                 }
 			}
 		}
@@ -182,13 +182,13 @@ namespace SyroMex
                     {
                         return string.Format(CultureInfo.CurrentCulture, "{0,6} B    {1}", mfilesize, mfilename);
                     }
-                    else if (mfilesize < 1024 * 1024)
+                    else if (mfilesize < Utility.Meg)
                     {
                         return string.Format(CultureInfo.CurrentCulture, "{0,6} KB   {1}", System.Math.Round((double)mfilesize / 1024, 0), mfilename);
                     }
                     else
                     {
-                        return string.Format(CultureInfo.CurrentCulture, "{0,6} MB   {1}", System.Math.Round((double)mfilesize / (1024 * 1024), 0), mfilename);
+                        return string.Format(CultureInfo.CurrentCulture, "{0,6} MB   {1}", System.Math.Round((double)mfilesize / Utility.Meg, 0), mfilename);
                     }
                 }
                 else
@@ -197,13 +197,13 @@ namespace SyroMex
                     {
                         return string.Format(CultureInfo.CurrentCulture, "{0,6} B        {1}", mfilesize, mfilename);
                     }
-                    else if (mfilesize < 1024 * 1024)
+                    else if (mfilesize < Utility.Meg)
                     {
                         return string.Format(CultureInfo.CurrentCulture, "{0,6} KB       {1}", System.Math.Round((double)mfilesize / 1024, 0), mfilename);
                     }
                     else
                     {
-                        return string.Format(CultureInfo.CurrentCulture, "{0,6} MB       {1}", System.Math.Round((double)mfilesize / (1024 * 1024), 0), mfilename);
+                        return string.Format(CultureInfo.CurrentCulture, "{0,6} MB       {1}", System.Math.Round((double)mfilesize / Utility.Meg, 0), mfilename);
                     }
                 }
             }
