@@ -150,7 +150,7 @@ namespace SyroMex
             InitComplete = true;
             InitializeRibbonDiskGroups();
 
-            FileTypeCommand c1 = new (
+            FileTypeCommand normalCommand = new (
                 "Normal",
                 new BitmapImage(new Uri("Images\\file.png", UriKind.Relative)),
                 null,
@@ -159,14 +159,14 @@ namespace SyroMex
             TypeNormalButton = new RibbonToggleButton()
             {
                 FontSize = 11,
-                Command = c1,
+                Command = normalCommand,
                 CommandParameter = "N",
                 IsChecked = true,
                 Name = "NormalButton"
             };
             IncludeGroup.Controls.Add(TypeNormalButton);
 
-            FileTypeCommand c2 = new (
+            FileTypeCommand systemCommand = new (
                 "System",
                 new BitmapImage(new Uri("Images\\SysFiles.png", UriKind.Relative)),
                 null,
@@ -175,12 +175,12 @@ namespace SyroMex
             TypeSystemButton = new RibbonToggleButton()
             {
                 FontSize = 11,
-                Command = c2,
+                Command = systemCommand,
                 CommandParameter = "S"
             };
             IncludeGroup.Controls.Add(TypeSystemButton);
 
-            FileTypeCommand c3 = new (
+            FileTypeCommand hiddenCommand = new (
                 "Hidden",
                 new BitmapImage(new Uri("Images\\Hidden.png", UriKind.Relative)),
                 null,
@@ -189,12 +189,12 @@ namespace SyroMex
             TypeHiddenButton = new RibbonToggleButton()
             {
                 FontSize = 11,
-                Command = c3,
+                Command = hiddenCommand,
                 CommandParameter = "H"
             };
             IncludeGroup.Controls.Add(TypeHiddenButton);
 
-            FileTypeCommand c4 = new (
+            FileTypeCommand readOnlyCommand = new (
                 "Read-only",
                 new BitmapImage(new Uri("Images\\readonly.png", UriKind.Relative)),
                 null,
@@ -203,14 +203,14 @@ namespace SyroMex
             TypeReadonlyButton = new RibbonToggleButton()
             {
                 FontSize = 11,
-                Command = c4,
+                Command = readOnlyCommand,
                 CommandParameter = "R"
             };
             IncludeGroup.Controls.Add(TypeReadonlyButton);
 
             FileSizeBox.SelectedIndex = 0;
 
-            FileCategoryCommand c5 = new (
+            FileCategoryCommand orphanCommand = new (
                 "Orphan",
                 new BitmapImage(new Uri("Images\\ofile.png", UriKind.Relative)),
                 null,
@@ -219,13 +219,13 @@ namespace SyroMex
             CatOrphanButton = new RibbonToggleButton()
             {
                 FontSize = 11,
-                Command = c5,
+                Command = orphanCommand,
                 CommandParameter = "O",
                 IsChecked = true
             };
             IncludeCats.Controls.Add(CatOrphanButton);
 
-            FileCategoryCommand c6 = new (
+            FileCategoryCommand tempCommand = new (
                 "Temp",
                 new BitmapImage(new Uri("Images\\tmpfile.png", UriKind.Relative)),
                 null,
@@ -234,12 +234,12 @@ namespace SyroMex
             CatTempButton = new RibbonToggleButton()
             {
                 FontSize = 11,
-                Command = c6,
+                Command = tempCommand,
                 CommandParameter = "T",
             };
             IncludeCats.Controls.Add(CatTempButton);
 
-            FileCategoryCommand c7 = new (
+            FileCategoryCommand backupCommand = new (
                 "Backup",
                 new BitmapImage(new Uri("Images\\bakfile.png", UriKind.Relative)),
                 null,
@@ -248,20 +248,20 @@ namespace SyroMex
             CatBakButton = new RibbonToggleButton()
             {
                 FontSize = 11,
-                Command = c7,
+                Command = backupCommand,
                 CommandParameter = "B"
             };
             IncludeCats.Controls.Add(CatBakButton);
 
-            ActionCommand a1 = new (
+            ActionCommand findCommand = new (
                 this,
                 "Go",
                 new BitmapImage(new Uri("Images\\Find.png", UriKind.Relative)),
                 new BitmapImage(new Uri("Images\\Find.png", UriKind.Relative)),
                 "While searching, the Find button turns into a Stop button, and you can cancel the search by clicking it.");
-            GoDupeButton.Command = a1;
-            GoCleanButton.Command = a1;
-            GoBigButton.Command = a1;
+            GoDupeButton.Command = findCommand;
+            GoCleanButton.Command = findCommand;
+            GoBigButton.Command = findCommand;
 
             OnFileRequest += FileRequestHandler;
             OnUserRequest += UserRequestHandler;
@@ -310,15 +310,15 @@ namespace SyroMex
             {
                 if (DupeTab.IsSelected)
                 {
-                    foreach (RibbonToggleButton x in DFDisks.Controls)
+                    foreach (RibbonToggleButton button in DFDisks.Controls)
                     {
-                        RibbonCommand w = (RibbonCommand)x.Command;
-                        if (w != null)
+                        RibbonCommand command = (RibbonCommand)button.Command;
+                        if (command != null)
                         {
-                            if (w.LabelTitle == diskname)
+                            if (command.LabelTitle == diskname)
                             {
-                                x.IsChecked = (!x.IsChecked);
-                                DiskArray.ToggleDisk((string)x.CommandParameter);
+                                button.IsChecked = (!button.IsChecked);
+                                DiskArray.ToggleDisk((string)button.CommandParameter);
                                 return;
                             }
                         }
@@ -326,15 +326,15 @@ namespace SyroMex
                 }
                 else if (CUTab.IsSelected)
                 {
-                    foreach (RibbonToggleButton x in CUDisks.Controls)
+                    foreach (RibbonToggleButton button in CUDisks.Controls)
                     {
-                        RibbonCommand w = (RibbonCommand)x.Command;
-                        if (w != null)
+                        RibbonCommand command = (RibbonCommand)button.Command;
+                        if (command != null)
                         {
-                            if (w.LabelTitle == diskname)
+                            if (command.LabelTitle == diskname)
                             {
-                                x.IsChecked = (!x.IsChecked);
-                                DiskArray.ToggleDisk((string)x.CommandParameter);
+                                button.IsChecked = (!button.IsChecked);
+                                DiskArray.ToggleDisk((string)button.CommandParameter);
                                 return;
                             }
                         }
@@ -342,15 +342,15 @@ namespace SyroMex
                 }
                 else if (LFTab.IsSelected)
                 {
-                    foreach (RibbonToggleButton x in LFDisks.Controls)
+                    foreach (RibbonToggleButton button in LFDisks.Controls)
                     {
-                        RibbonCommand w = (RibbonCommand)x.Command;
-                        if (w != null)
+                        RibbonCommand command = (RibbonCommand)button.Command;
+                        if (command != null)
                         {
-                            if (w.LabelTitle == diskname)
+                            if (command.LabelTitle == diskname)
                             {
-                                x.IsChecked = (!x.IsChecked);
-                                DiskArray.ToggleDisk((string)x.CommandParameter);
+                                button.IsChecked = (!button.IsChecked);
+                                DiskArray.ToggleDisk((string)button.CommandParameter);
                                 return;
                             }
                         }
@@ -588,36 +588,36 @@ namespace SyroMex
             if (InitComplete)
             {
                 Collection<RibbonToggleButton> lstDF = new ();
-                foreach (RibbonToggleButton rb1 in DFDisks.Controls)
+                foreach (RibbonToggleButton button in DFDisks.Controls)
                 {
-                    lstDF.Add(rb1);
+                    lstDF.Add(button);
                 }
-                foreach (RibbonToggleButton rb2 in lstDF)
+                foreach (RibbonToggleButton button in lstDF)
                 {
-                    DFDisks.Controls.Remove(rb2);
+                    DFDisks.Controls.Remove(button);
                 }
                 DFDisks.Controls.Clear();
 
                 Collection<RibbonToggleButton> lstCU = new();
-                foreach (RibbonToggleButton rb3 in CUDisks.Controls)
+                foreach (RibbonToggleButton button in CUDisks.Controls)
                 {
-                    lstCU.Add(rb3);
+                    lstCU.Add(button);
                 }
-                foreach (RibbonToggleButton rb4 in lstCU)
+                foreach (RibbonToggleButton button in lstCU)
                 {
-                    CUDisks.Controls.Remove(rb4);
+                    CUDisks.Controls.Remove(button);
                 }
                 CUDisks.Controls.Clear();
 
                 DupeTab.IsSelected = true;
-                Collection<RibbonToggleButton> lstDT = new();
-                foreach (RibbonToggleButton rb4 in LFDisks.Controls)
+                Collection<RibbonToggleButton> lstLF = new();
+                foreach (RibbonToggleButton button in LFDisks.Controls)
                 {
-                    lstDT.Add(rb4);
+                    lstLF.Add(button);
                 }
-                foreach (RibbonToggleButton rb5 in lstDT)
+                foreach (RibbonToggleButton button in lstLF)
                 {
-                    LFDisks.Controls.Remove(rb5);
+                    LFDisks.Controls.Remove(button);
                 }
                 LFDisks.Controls.Clear();
             }
@@ -898,18 +898,18 @@ namespace SyroMex
 
         private long GetFileSizeParameter(int index, BoxSelection theBox)
         {
-            long minSize = 1;
+            long fileSize = 1;
             switch (theBox)
             {
                 case BoxSelection.eLargeMinimum:
                     {
                         if (index == 9)
                         {
-                            minSize = GB;
+                            fileSize = GB;
                         }
                         else
                         {
-                            minSize = (index + 1) * 100 * MB;
+                            fileSize = (index + 1) * 100 * MB;
                         }
                         break;
                     }
@@ -918,27 +918,27 @@ namespace SyroMex
                         {
                             case 0:
                                 {
-                                    minSize = 100 * 1024;
+                                    fileSize = 100 * 1024;
                                     break;
                                 }
                             case 1:
                                 {
-                                    minSize = 1 * MB;
+                                    fileSize = 1 * MB;
                                     break;
                                 }
                             case 2:
                                 {
-                                    minSize = 5 * MB;
+                                    fileSize = 5 * MB;
                                     break;
                                 }
                             case 12:
                                 {
-                                    minSize = GB;
+                                    fileSize = GB;
                                     break;
                                 }
                             default:
                                 {
-                                    minSize = (index - 2) * 100 * MB;
+                                    fileSize = (index - 2) * 100 * MB;
                                     break;
                                 }
                         }
@@ -949,34 +949,34 @@ namespace SyroMex
                         {
                             case 0:
                                 {
-                                    minSize = 1 * MB;
+                                    fileSize = 1 * MB;
                                     break;
                                 }
                             case 1:
                                 {
-                                    minSize = 5 * MB;
+                                    fileSize = 5 * MB;
                                     break;
                                 }
                             case 11:
                                 {
-                                    minSize = GB;
+                                    fileSize = GB;
                                     break;
                                 }
                             case 12:
                                 {
-                                    minSize = 1024L * GB;
+                                    fileSize = 1024L * GB;
                                     break;
                                 }
                             default:
                                 {
-                                    minSize = (index - 1) * 100 * MB;
+                                    fileSize = (index - 1) * 100 * MB;
                                     break;
                                 }
                         }
                         break;
                     }
             }
-            return minSize;
+            return fileSize;
         }
 
         private bool ExcludeSystemDirectory(string folder, bool cleanup)
@@ -1342,14 +1342,14 @@ namespace SyroMex
                 globaldata.UniqueCount = 0;
                 while (tmpFD != null)
                 {
-                    bool fd = (tmpFD.Previous == null) || (tmpFD.Value.Digest != tmpFD.Previous.Value.Digest);
-                    if (fd) { globaldata.UniqueCount++; }
+                    bool firstInSet = (tmpFD.Previous == null) || (tmpFD.Value.Digest != tmpFD.Previous.Value.Digest);
+                    if (firstInSet) { globaldata.UniqueCount++; }
                     OnFileRequest(this,
                         new FileRequestEventArgs(
                             tmpFD.Value.FileName,
                             tmpFD.Value.Digest,
                             tmpFD.Value.FileSize,
-                            tmpFD.Value.FileAttributes, fd));
+                            tmpFD.Value.FileAttributes, firstInSet));
                     string s = string.Format(
                         CultureInfo.CurrentCulture,
                         "Found: {0} unique files with {1} dupes",
@@ -2360,13 +2360,13 @@ namespace SyroMex
                         DeleteListBox.Background = new LinearGradientBrush(Color.FromRgb(0x96, 0x96, 0x96), Color.FromRgb(0xC8, 0xC8, 0xC8), s, e);
                         Background = new SolidColorBrush(Color.FromRgb(0x0A, 0x0A, 0x0A));
                         GSplit.Background = new SolidColorBrush(Color.FromRgb(0x7D, 0x7D, 0x7D));
-                        var s2 = new GradientStopCollection
+                        var statusStops = new GradientStopCollection
                         {
                             new GradientStop(Color.FromRgb(0x7D, 0x7D, 0x7D), 0),
                             new GradientStop(Color.FromRgb(0xFE, 0xFE, 0xFE), 0.513),
                             new GradientStop(Color.FromRgb(0x96, 0x96, 0x96), 0.996)
                         };
-                        statusBar1.Background = new LinearGradientBrush(s2, 90);
+                        statusBar1.Background = new LinearGradientBrush(statusStops, 90);
                         globaldata.MyTheme = ThemeSelection.EBlack;
                         if (FoundFileList.Count > 0)
                         {
@@ -2389,13 +2389,13 @@ namespace SyroMex
                         DeleteListBox.Background = new LinearGradientBrush(Color.FromRgb(0xFC, 0xFC, 0xFC), Color.FromRgb(0xF0, 0xF0, 0xF0), s, e);
                         Background = new LinearGradientBrush(Color.FromRgb(0x96, 0x96, 0x96), Color.FromRgb(0xD2, 0xD2, 0xD2), s, e);
                         GSplit.Background = new SolidColorBrush(Color.FromRgb(0x64, 0x64, 0x64));
-                        var s2 = new GradientStopCollection
+                        var statusStops = new GradientStopCollection
                         {
                             new GradientStop(Color.FromRgb(0x7D, 0x7D, 0x7D), 0),
                             new GradientStop(Color.FromRgb(0xFE, 0xFE, 0xFE), 0.513),
                             new GradientStop(Color.FromRgb(0x96, 0x96, 0x96), 0.996)
                         };
-                        statusBar1.Background = new LinearGradientBrush(s2, 90);
+                        statusBar1.Background = new LinearGradientBrush(statusStops, 90);
                         globaldata.MyTheme = ThemeSelection.ESilver;
                         if (FoundFileList.Count > 0)
                         {
@@ -2436,8 +2436,8 @@ namespace SyroMex
 
         private void RibbonCommand_Config(object sender, ExecutedRoutedEventArgs e)
         {
-            bool oldValue = Properties.Settings.Default.ScanRemovable;
-            bool oldValue2 = Properties.Settings.Default.ScanMapped;
+            bool oldScanRemovable = Properties.Settings.Default.ScanRemovable;
+            bool oldScanMapped = Properties.Settings.Default.ScanMapped;
             ConfigDialog Dlg = new ()
             {
                 Owner = this
@@ -2445,7 +2445,7 @@ namespace SyroMex
             Dlg.ShowDialog();
             if (Dlg.Ok) // Restart the app to pick up the changed settings....
             {
-                if ((oldValue != Properties.Settings.Default.ScanRemovable) || (oldValue2 != Properties.Settings.Default.ScanMapped))
+                if ((oldScanRemovable != Properties.Settings.Default.ScanRemovable) || (oldScanMapped != Properties.Settings.Default.ScanMapped))
                 {
                     Properties.Settings.Default.Save();
                     Process p = new ();
