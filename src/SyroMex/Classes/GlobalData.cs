@@ -26,10 +26,7 @@ namespace SyroMex
         public bool Aborted { get; set; }
 
         /// <summary>
-        /// A listview cannot be viewed off the dispatcher thread. We modify
-        /// the values in that list once the background digesting thread (itself a list of background
-        /// threads) is complete. We use a static refcount to indicate that the listview images may
-        /// be updated with correct "saved" values.
+        /// Were a valid email address and key entered in the activation dialog?
         /// </summary>
         public bool Validated { get; set; }
 
