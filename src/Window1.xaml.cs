@@ -1229,8 +1229,8 @@ namespace SyroMex
                 x.PerformDigest(ref globaldata);
             });
 
-            string s2 = complete ? Properties.Resources.SecondPassWait : Properties.Resources.FirstPassWait;
-            OnStatusUpdate(this, new UserRequestEventArgs(1, s2));
+            string waitMessage = complete ? Properties.Resources.SecondPassWait : Properties.Resources.FirstPassWait;
+            OnStatusUpdate(this, new UserRequestEventArgs(1, waitMessage));
             LinkedListNode<SimpleFileData> tmpFD = CandidateFileList.First;
             while ((tmpFD != null) && (tmpFD.Value.ThreadsRunning > 0))
             {
