@@ -1216,13 +1216,13 @@ namespace SyroMex
 
             Parallel.ForEach(CandidateFileList, x =>
             {
-                totalsize += x.FileSize;
+                long size = Interlocked.Add(ref totalsize, x.FileSize);
                 string s = string.Format(
                     CultureInfo.CurrentCulture, 
                     "Compare: {0}/{1} MB: {2}", 
-                    (++ct).ToString("0,0", CultureInfo.InstalledUICulture),
+                    Interlocked.Increment(ref ct).ToString("0,0", CultureInfo.InstalledUICulture),
                     totalstr,
-                    (totalsize/MB).ToString("0,0", CultureInfo.InstalledUICulture));
+                    (size/MB).ToString("0,0", CultureInfo.InstalledUICulture));
                 OnStatusUpdate(this, new UserRequestEventArgs(0, s));
                 if (globaldata.Aborted) { return; }
                 x.CompleteDigest = complete;
