@@ -2103,6 +2103,8 @@ namespace SyroMex
                 {
                     if (completeSuccess || (!File.Exists(DeleteFileList[i].FullName)))
                     {
+                        deleteCount--;
+                        deleteSize -= DeleteFileList[i].FileSize;
                         DeleteFileList.RemoveAt(i);
                         i--;
                     }
