@@ -48,10 +48,12 @@ namespace SyroMex
                 // assign the program to the name
                 name = regKey?.GetValue( null )?.ToString().ToLower().Replace( "\"", "" ) ?? string.Empty;
 
-                // the string is 'likely' to contain arguments after the installation directory - truncate to file path
+                // the string is 'likely' to contain arguments after the installation directory - truncate to file path,
+                // or to nothing when it names no .exe, so that the caller opens the url itself
                 if( name.Length > 0 && !name.EndsWith( "exe" ) )
                 {
-                    name = name.Substring( 0, name.LastIndexOf( ".exe" ) + 4 );
+                    int exeIndex = name.LastIndexOf( ".exe" );
+                    name = exeIndex < 0 ? string.Empty : name.Substring( 0, exeIndex + 4 );
                 }
             }
             catch( Exception ex )
