@@ -14,7 +14,7 @@ namespace SyroMex
                 RegistryKey key = Registry.LocalMachine;
                 if( key != null )
                 {
-                    RegistryKey subKey = key.OpenSubKey( regpath );
+                    using RegistryKey subKey = key.OpenSubKey( regpath );
                     if( subKey != null )
                     {
                         value = (String) subKey.GetValue( name );
@@ -33,11 +33,12 @@ namespace SyroMex
         {
             String name = string.Empty;
             RegistryKey regKey = null;
+            RegistryKey httpKey = null;
 
             try
             {
                 // set the registry class
-                RegistryKey httpKey = Registry.CurrentUser.OpenSubKey( @"Software\Microsoft\Windows\CurrentVersion\Explorer\FileExts\.htm\UserChoice", false );
+                httpKey = Registry.CurrentUser.OpenSubKey( @"Software\Microsoft\Windows\CurrentVersion\Explorer\FileExts\.htm\UserChoice", false );
 
                 // get the programID from the registry 
                 object progId = httpKey?.GetValue( "ProgId" );
@@ -66,6 +67,10 @@ namespace SyroMex
                 if( regKey != null )
                 {
                     regKey.Close();
+                }
+                if( httpKey != null )
+                {
+                    httpKey.Close();
                 }
             }
 
