@@ -1059,7 +1059,7 @@ namespace SyroMex
             int major = Environment.OSVersion.Version.Major;
             int minor = Environment.OSVersion.Version.Minor;
             string message;
-            if (Environment.OSVersion.Platform == PlatformID.Win32NT && major >= 6 && minor >= 1)
+            if (Environment.OSVersion.Platform == PlatformID.Win32NT && (major > 6 || (major == 6 && minor >= 1)))
             {
                 message = string.Format(CultureInfo.InvariantCulture, "{0} {1}", u.Message, "Try running as Administrator.");
             } else {
